@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+
+namespace LibX.IO
+{
+    /// <summary>
+    /// Lists every subfolder and file under one folder once, in the constructor; the lists and
+    /// counts never change afterwards.
+    /// </summary>
+    public class DirectoryScan
+    {
+        private List<string> _fileList = new List<string>();
+        private int _directoryCount,_filesCount;
+        public int DirectoryCount => _directoryCount;
+        public int FilesCount => _filesCount;
+        private int _filesScan, _directoryScan;
+
+        /// <summary>
+        /// Index 0 is the percentage of subfolders processed, index 1 the percentage of files; both
+        /// stay 0 when the folder is empty.
+        /// </summary>
+        public int[] DirectoryScanProgress
+        {
+            get
+            {
+                if (_directoryCount == 0 && _filesCount == 0)
+                {
+                    return  new int[2];
+                }
+                else if (_directoryCount != 0 && _filesCount == 0)
+                {
+                    // With 4 subfolders and 3 done this gives 3 * 100 / 4 = 75.
+                    return new[] {_directoryScan * 100 / _directoryCount, 0};
+                }
+                else
+                {
+                    // Files exist but no subfolders leaves _directoryCount at 0, so this division
+                    // throws.
+                    return new[] {_directoryScan * 100 / _directoryCount, _filesScan * 100 / _filesCount};
+                    
+                }
+            }
+        }
+
+        public List<string> DirectoryList { get; } = new List<string>();
+
+        private long _directorySize;
+
+        public long DirectorySize => _directorySize;
+
+        public List<string> FileList
+        {
+            get => _fileList;
+        }
+
+        /// <summary>
+        /// Scaning directory with relative or absulut path.
+        /// </summary>
+        /// <param name="relativePath">false = absulut path, true = relative path.</param>
+        public DirectoryScan(String dir,bool relativePath = false,String[] exceptions = null)
+        {
+            //scan directory and subdirectories.
+            var childsDir = Directory.GetDirectories(dir, "*", SearchOption.AllDirectories);
+            //scan files in directory and subdirectories.
+            var fileDir = Directory.GetFiles(dir, "*.*", SearchOption.AllDirectories);
+            // Counts are taken before any path is built, so progress can be read against the full
+            // totals.
+            _directoryCount = childsDir.Length;
+            _filesCount = fileDir.Length;
+            var path = new List<string>();
+            //Name of the scanned directory.
+            var end = new DirectoryInfo(dir).Name;
+            //Add all subdirectory with absulut path.
+            if (!relativePath)
+            {
+                // In the absolute branch _directoryScan and _filesScan are never advanced, so
+                // progress stays at 0.
+                foreach (var s in childsDir)
+                {
+                    DirectoryList.Add(Path.GetFullPath(s));
+                }
+                foreach (var s in fileDir)
+                {
+                    FileInfo fileInfo = new FileInfo(s);
+                    _directorySize += fileInfo.Length;
+                    FileList.Add(s);
+                }
+                return;
+            }
+            
+            //add subdirectory with name path to only subdirectory.
+            foreach (var s in childsDir)
+            {
+                // Splitting on ':' as well as '\\' turns "C:\\a\\b" into "C", "", "a", "b".
+                var temp = Path.GetFullPath(s).Split(  new[] {'\\',':'});
+                foreach (var tm in temp)
+                {
+                    path.Add(tm);
+                }
+                var isBegin = true;
+                // Drops every part up to and including the first part equal to the scanned
+                // folder's name; if no part matches, all parts are dropped.
+                foreach (var tm in temp)
+                {
+                    if (isBegin)
+                    {
+                        if (tm == end)
+                        {
+                            isBegin = false;
+                            // Remove deletes the first equal string, so a repeated name earlier in
+                            // the path removes that earlier copy instead.
+                            path.Remove(tm);
+                        }
+                        else
+                        {
+                            path.Remove(tm);
+                        }
+                    }
+
+                }
+
+                // Builds prefixes cumulatively, so "x", "y" becomes "x\\", "x\\y\\"; the last
+                // entry is the relative path.
+                for (var i = 0; i < path.Count; i++)
+                {
+                    string o = path[i] + "\\";
+                    if (i == 0)
+                    {
+                        path[i] = o;
+                    }
+                    else
+                    {
+                        path[i] = path[i - 1] + o;
+                    }
+                    o = "";
+                }
+
+                // Throws when nothing follows the scanned folder's name in the path.
+                DirectoryList.Add(path[path.Count - 1]);
+                path.Clear();
+                _directoryScan++;
+            }
+            var path1 = new List<string>();
+            //add files with name path to only subdirectory with name.
+            foreach (var s in fileDir)
+            {
+                FileInfo fileInfo = new FileInfo(s);
+                _directorySize += fileInfo.Length;
+                //scan string with '\\' and ':'.
+                string dirOutPath = fileInfo.Directory.ToString();
+                char[] dirSplit = { '\\', ':' };
+              //String split.
+                string[] finalDir = dirOutPath.Split(dirSplit);
+                //add string to container.
+                foreach (var x in finalDir)
+                {
+                     path1.Add(x);
+                }
+                var isBegin = true;
+                foreach (var x in finalDir)
+                {
+                    if (isBegin)
+                    {
+                        if (x == end)
+                        {
+                            isBegin = false;
+                            path1.Remove(x);
+                        }
+                        else
+                        {
+                            path1.Remove(x);
+                        }
+                    }
+
+                }
+
+                for (var i = 0; i < path1.Count; i++)
+                {
+                    string o = path1[i] + "\\";
+                    if (i == 0)
+                    {
+                        path1[i] = o;
+                    }
+                    else
+                    {
+                        path1[i] = path1[i - 1] + o;
+                    }
+                    o = "";
+                }
+
+                // Files directly in the scanned folder leave path1 empty and get just their file
+                // name.
+                _fileList.Add((path1.Count > 0 ? path1[path1.Count - 1] : "") + fileInfo.Name);
+                path1.Clear();
+                _filesScan++;
+            }
+        }
+
+
+
+
+        public void DeleteDirectory()
+        {
+            FileList.ForEach(x => File.Delete(x));
+            // Reversed so deeper folders are deleted before their parents; each folder must
+            // already be empty, which the file deletions above are meant to ensure.
+            DirectoryList.AsEnumerable().Reverse().ToList().ForEach(x=>Directory.Delete(x));
+        }
+    }
+}

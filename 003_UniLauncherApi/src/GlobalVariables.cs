@@ -1,0 +1,20 @@
+namespace Uni_Launcher_Api;
+
+using Uni_Launcher_Core;
+using System.Windows;
+
+/// <summary>
+/// Global variables for the launcher api.
+/// </summary>
+public class GlobalVariables
+{
+    /// <summary>
+    /// Holds an instance used only inside this assembly.
+    /// </summary>
+    internal RoutedEventArgs presentationCore = new RoutedEventArgs();
+
+    /// <summary>
+    /// [<see cref="string"/>] Current launcher language.
+    /// </summary>
+    public static string lang = GlobalVars.lang;
+}
