@@ -1,6 +1,6 @@
 namespace Uni_Launcher_Api;
 
-using Uni_Launcher_Core;
+using Uni_Boot_Updater;
 using System;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MySql.Data.MySqlClient;
+using MySqlConnector;
 using System.Text.RegularExpressions;
 using System.IO;
 
@@ -207,6 +207,7 @@ namespace LibX.MySql
 						CloseConnection();
 						return listQueryValues;
 					} catch(Exception) {
+						CloseConnection();
 						return false;
 					}
                 // Anything that is not a SELECT, DELETE or DDL included, runs as a non-query and
@@ -218,6 +219,7 @@ namespace LibX.MySql
 						CloseConnection();
 						return true;
 					} catch(Exception) {
+						CloseConnection();
 						return false;
 					}
             }
