@@ -152,10 +152,10 @@ namespace LibX.Down
                 // create command for downloading a file from host.
                 XDocument command = new XDocument(
                     new XDeclaration("1.0", "utf-8", "yes"),
-                        "commands",
+                        new XElement("commands",
                         new XElement("command",
-                            new XAttribute("type", "DOWN")),
-                        new XAttribute("argument", _downPath));
+                            new XAttribute("type", "DOWN"),
+                            new XAttribute("argument", _downPath))));
 
                 // The whole XML document, declaration included, is the request sent to the server.
                 byte[] downloadCommandBytes = System.Text.Encoding.UTF8.GetBytes(command.ToString());
@@ -169,15 +169,15 @@ namespace LibX.Down
                 #region server
 
                 // connecting to the down client.
-                TcpClient downloadSocket = new TcpClient(this.downHost, DownBase.DownPort);
+                TcpClient downloadSocket = new TcpClient(this.downAddress.AddressFamily);
 
 				// quick close for allow client request
 				downloadSocket.LingerState = new LingerOption(false, 0);
 				// The receive buffer matches the 1 MB read buffer used below.
 				downloadSocket.ReceiveBufferSize = DownBase.BufferSize;
 
-				// The TcpClient(host, port) constructor already connects, so this second connect
-				// runs on a connected socket.
+				// The socket is created unconnected; it connects here to the address resolved in
+				// the constructor.
 				await downloadSocket.ConnectAsync(this.downAddress, DownBase.DownPort);
                 NetworkStream downStream = downloadSocket.GetStream();
 
@@ -201,6 +201,13 @@ namespace LibX.Down
                 downloadSocket.Dispose();
 				downStream.Dispose();
 				#endregion
+
+                // The temporary file is complete: decompress it, or put it at LocalPath as it came.
+                temporyFile.Close();
+                if (_compressedStream)
+                    await Decompress();
+                else
+                    File.Copy(temporyPath, this.LocalPath, true);
 			}
 			catch (Exception e)
 			{
@@ -290,7 +297,7 @@ namespace LibX.Down.Client
 			this.downAddress = DownBase.GetIpAdress(host);
 
 			// create the connection socket.
-			this.downSocket = new TcpClient(host, DownBase.DownPort);
+			this.downSocket = new TcpClient(this.downAddress.AddressFamily);
 
 			// quick close for allow client request
 			downSocket.LingerState = new LingerOption(false, 0);
@@ -313,10 +320,10 @@ namespace LibX.Down.Client
 				// elements.
 				XDocument confCommand = new XDocument(
 					new XDeclaration("1.0", "utf-8", "yes"),
-					"Down",
-					"commands",
+					new XElement("Down",
+					new XElement("commands",
 					new XElement("command",
-						new XAttribute("type", DownBase.ConfigurationCommand)));
+						new XAttribute("type", DownBase.ConfigurationCommand)))));
 
 				byte[] confCommandBytes = System.Text.Encoding.UTF8.GetBytes(confCommand.ToString());
 
@@ -355,7 +362,8 @@ namespace LibX.Down.Client
 				this.downSocket.Dispose();
 				downStream.Dispose();
 
-				// parse data stream to XDocument
+				// parse data stream to XDocument, read from its start
+				dataStream.Position = 0;
 				XDocument serverConfiguration = XDocument.Parse(
 					await new StreamReader(dataStream).ReadToEndAsync());
 

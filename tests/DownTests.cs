@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using DownStandIn;
+using LibX.Down;
+using LibX.Down.Client;
+using Xunit;
+
+namespace Tests
+{
+    // One class, so that only one stand-in holds the Down port at a time.
+    public class DownTests
+    {
+        static bool Wait(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+                Thread.Sleep(50);
+            return done();
+        }
+
+        [Fact]
+        public void GetIpAdressResolvesNamesAndAddresses()
+        {
+            Assert.True(IPAddress.IsLoopback(DownBase.GetIpAdress("down://localhost/some/file")));
+            Assert.Equal(IPAddress.Loopback, DownBase.GetIpAdress("127.0.0.1"));
+        }
+
+        [Fact]
+        public void ClientReadsTheServerConfiguration()
+        {
+            using (new DownServerStandIn(Path.GetTempPath(), true, false, new[] { "localhost:17001" }))
+            {
+                var client = new DownClient("down://localhost/");
+                Assert.True(Wait(() => client.DownServers != null));
+                Assert.True(client.CompressedFile);
+                Assert.True(client.MultiServer);
+                Assert.False(client.EncryptedFile);
+                Assert.Equal(new[] { 17000, 17001 }, client.DownServers.Select(x => x.Port));
+                Assert.Equal(new DownServer("localhost", 17000, true, 1, true), client.DownServers[0]);
+                Assert.Equal(new DownServer("localhost", 17001, false, 0, false), client.DownServers[1]);
+            }
+        }
+
+        [Fact]
+        public void ClientWithNoServerKeepsServersNull()
+        {
+            var client = new DownClient("down://localhost/");
+            Thread.Sleep(500);
+            Assert.Null(client.DownServers);
+        }
+
+        [Fact]
+        public async Task DownloadsPlainAndCompressedFiles()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "sub")).Parent.FullName;
+            var random = new Random(3);
+            foreach (bool compressed in new[] { false, true })
+            {
+                string name = compressed ? "sub/packed.bin" : "plain.bin";
+                byte[] content = new byte[40000];
+                random.NextBytes(content);
+                File.WriteAllBytes(Path.Combine(folder, name), content);
+                using (new DownServerStandIn(folder, compressed, false, new string[0]))
+                {
+                    var file = new DownFile("down://localhost/", name, content.Length, compressed) { LocalPath = Path.Combine(folder, "got.bin") };
+                    await file.Download();
+                    Assert.Equal(content, File.ReadAllBytes(file.LocalPath));
+                }
+            }
+        }
+    }
+}
