@@ -83,7 +83,7 @@ namespace LibX.IO
                 string currentDirectory = Path.GetFullPath(directory);
 
                 // Split the elements.
-                string[] dirParseString = currentDirectory.Split(new char[2]{'\\', ':'});
+                string[] dirParseString = currentDirectory.Split(new char[2]{Path.DirectorySeparatorChar, ':'});
 
                 // Pass all itens in the path to a new array.
                 foreach (string word in dirParseString) {
@@ -115,7 +115,7 @@ namespace LibX.IO
                 for (int i = 0; i < newArray.Count; i++) {
                     // Each entry becomes the running prefix, so "a","b" turns into "a\" and
                     // "a\b\", and each level is created under destDir.
-                    string path = newArray[i] + "\\";
+                    string path = newArray[i] + Path.DirectorySeparatorChar;
 
                     if (i == 0) {
                         newArray[i] = path;
@@ -123,7 +123,7 @@ namespace LibX.IO
                         newArray[i] = newArray[i-1] + path;
                     }
                     // Create the directory
-                    Directory.CreateDirectory(destDir + "\\" + newArray[i]);
+                    Directory.CreateDirectory(destDir + Path.DirectorySeparatorChar + newArray[i]);
                     path = "";
                 }
                 // Cleared so the next directory starts from an empty list.
@@ -142,7 +142,7 @@ namespace LibX.IO
                 string currentDirectory = fileInfo.Directory.ToString();
 
                 // Split the itens by char. 
-                string[] dirParseString = currentDirectory.Split(new char[2] { '\\', ':' });
+                string[] dirParseString = currentDirectory.Split(new char[2] { Path.DirectorySeparatorChar, ':' });
 
                 // Pass All splited String to the List
                 foreach (string word in dirParseString)
@@ -169,15 +169,15 @@ namespace LibX.IO
 
                 // Base path of the destination.
                 string fileDestination = "";
-                if (destDir.EndsWith("\\")) {
+                if (destDir.EndsWith(Path.DirectorySeparatorChar.ToString())) {
                     fileDestination = destDir+"";
                 } else {
-                    fileDestination = destDir+"\\";
+                    fileDestination = destDir+Path.DirectorySeparatorChar;
                 }
 
                 // Build the relative path of the intermediate directories.
                 for (int i = 0; i < backNewArray.Count; i++) {
-                    string path = backNewArray[i] + "\\";
+                    string path = backNewArray[i] + Path.DirectorySeparatorChar;
 
                     if (i == 0) {
                         backNewArray[i] = path;

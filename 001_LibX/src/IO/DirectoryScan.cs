@@ -36,9 +36,8 @@ namespace LibX.IO
                 }
                 else
                 {
-                    // Files exist but no subfolders leaves _directoryCount at 0, so this division
-                    // throws.
-                    return new[] {_directoryScan * 100 / _directoryCount, _filesScan * 100 / _filesCount};
+                    // Files exist but no subfolders leaves _directoryCount at 0, which gives 0.
+                    return new[] {(_directoryCount == 0 ? 0 : _directoryScan * 100 / _directoryCount), _filesScan * 100 / _filesCount};
                     
                 }
             }
@@ -75,17 +74,18 @@ namespace LibX.IO
             //Add all subdirectory with absulut path.
             if (!relativePath)
             {
-                // In the absolute branch _directoryScan and _filesScan are never advanced, so
-                // progress stays at 0.
+                // Progress advances here as in the relative branch.
                 foreach (var s in childsDir)
                 {
                     DirectoryList.Add(Path.GetFullPath(s));
+                    _directoryScan++;
                 }
                 foreach (var s in fileDir)
                 {
                     FileInfo fileInfo = new FileInfo(s);
                     _directorySize += fileInfo.Length;
                     FileList.Add(s);
+                    _filesScan++;
                 }
                 return;
             }
@@ -94,7 +94,7 @@ namespace LibX.IO
             foreach (var s in childsDir)
             {
                 // Splitting on ':' as well as '\\' turns "C:\\a\\b" into "C", "", "a", "b".
-                var temp = Path.GetFullPath(s).Split(  new[] {'\\',':'});
+                var temp = Path.GetFullPath(s).Split(  new[] {Path.DirectorySeparatorChar,':'});
                 foreach (var tm in temp)
                 {
                     path.Add(tm);
@@ -125,7 +125,7 @@ namespace LibX.IO
                 // entry is the relative path.
                 for (var i = 0; i < path.Count; i++)
                 {
-                    string o = path[i] + "\\";
+                    string o = path[i] + Path.DirectorySeparatorChar;
                     if (i == 0)
                     {
                         path[i] = o;
@@ -150,7 +150,7 @@ namespace LibX.IO
                 _directorySize += fileInfo.Length;
                 //scan string with '\\' and ':'.
                 string dirOutPath = fileInfo.Directory.ToString();
-                char[] dirSplit = { '\\', ':' };
+                char[] dirSplit = { Path.DirectorySeparatorChar, ':' };
               //String split.
                 string[] finalDir = dirOutPath.Split(dirSplit);
                 //add string to container.
@@ -178,7 +178,7 @@ namespace LibX.IO
 
                 for (var i = 0; i < path1.Count; i++)
                 {
-                    string o = path1[i] + "\\";
+                    string o = path1[i] + Path.DirectorySeparatorChar;
                     if (i == 0)
                     {
                         path1[i] = o;
