@@ -12,17 +12,17 @@ namespace Tests
         const string Xml = "<settings><window width=\"800\" mode=\"full\">main</window>"
             + "<item id=\"a\">one</item><item id=\"b\">two</item><item id=\"c\">three</item></settings>";
 
-        static string File(string xml)
+        static string TempFile(string xml)
         {
             string file = Path.GetTempFileName();
-            System.IO.File.WriteAllText(file, xml);
+            File.WriteAllText(file, xml);
             return file;
         }
 
         [Fact]
         public void ReadsByPathFromFileAndDocument()
         {
-            string file = File(Xml);
+            string file = TempFile(Xml);
             XDocument doc = XDocument.Parse(Xml);
 
             Assert.Equal("main", XLinq.GetValueInNode(new[] { "settings", "window" }, file));
@@ -48,7 +48,7 @@ namespace Tests
         [Fact]
         public void ChangesValuesAndAttributes()
         {
-            string file = File(Xml);
+            string file = TempFile(Xml);
             XLinq.SetValueInNode(new[] { "settings", "window" }, "side", file);
             XLinq.SetValueInAttribute(new[] { "settings", "window" }, "width", "1024", file);
             Assert.Equal("side", XLinq.GetValueInNode(new[] { "settings", "window" }, file));
@@ -64,7 +64,7 @@ namespace Tests
         public void RemovesFirstIndexedValuedAndAttributedNodes()
         {
             string[] items = { "settings", "item" };
-            string file = File(Xml);
+            string file = TempFile(Xml);
             XLinq.RemoveNode(items, file);
             Assert.Equal(new[] { "b", "c" }, Ids(XDocument.Load(file)));
             XLinq.RemoveNode(items, 1, file);
