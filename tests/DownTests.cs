@@ -70,6 +70,7 @@ namespace Tests
                     var file = new DownFile("down://localhost/", name, content.Length, compressed) { LocalPath = Path.Combine(folder, "got.bin") };
                     await file.Download();
                     Assert.Equal(content, File.ReadAllBytes(file.LocalPath));
+                    Assert.NotNull(file.DownTimeStamp);
                 }
             }
         }

@@ -208,6 +208,7 @@ namespace LibX.Down
                     await Decompress();
                 else
                     File.Copy(temporyPath, this.LocalPath, true);
+                _downTimeStamp = DateTime.Now.ToString();
 			}
 			catch (Exception e)
 			{
