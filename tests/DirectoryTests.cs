@@ -40,6 +40,12 @@ namespace Tests
             Assert.Equal(new[] { "a.txt", "sub" }, Directory.GetFileSystemEntries(flat).Select(Path.GetFileName).OrderBy(x => x));
 
             Assert.Throws<IOException>(() => new DirectoryCopy(src, flat, false, false));
+
+            // A source named like one of its ancestors is cut at its own level.
+            string inner = Directory.CreateDirectory(Path.Combine(src, "sub", "src", "x")).Parent.FullName;
+            File.WriteAllText(Path.Combine(inner, "x", "c.txt"), "c");
+            new DirectoryCopy(inner, Path.Combine(dest, "inner"));
+            Assert.Equal("c", File.ReadAllText(Path.Combine(dest, "inner", "src", "x", "c.txt")));
         }
 
         [Fact]
@@ -63,6 +69,16 @@ namespace Tests
 
             File.WriteAllText(Path.Combine(src, "only.txt"), "x");
             Assert.Equal(new[] { 0, 100 }, new DirectoryScan(src, true).DirectoryScanProgress);
+
+            // A folder named like one of its ancestors, then a relative scan deleted from elsewhere.
+            src = Tree();
+            string inner = Directory.CreateDirectory(Path.Combine(src, "sub", "src", "x")).Parent.FullName;
+            File.WriteAllText(Path.Combine(inner, "x", "c.txt"), "c");
+            var scan = new DirectoryScan(inner, true);
+            Assert.Equal(new[] { "x" + S }, scan.DirectoryList);
+            Assert.Equal(new[] { "x" + S + "c.txt" }, scan.FileList);
+            new DirectoryScan(src, true).DeleteDirectory();
+            Assert.Empty(Directory.GetFileSystemEntries(src));
         }
     }
 }

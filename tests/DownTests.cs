@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using DownStandIn;
 using LibX.Down;
@@ -15,14 +14,6 @@ namespace Tests
     // One class, so that only one stand-in holds the Down port at a time.
     public class DownTests
     {
-        static bool Wait(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-                Thread.Sleep(50);
-            return done();
-        }
-
         [Fact]
         public void GetIpAdressResolvesNamesAndAddresses()
         {
@@ -31,12 +22,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ClientReadsTheServerConfiguration()
+        public async Task ClientReadsTheServerConfiguration()
         {
             using (new DownServerStandIn(Path.GetTempPath(), true, false, new[] { "localhost:17001" }))
             {
                 var client = new DownClient("down://localhost/");
-                Assert.True(Wait(() => client.DownServers != null));
+                await client.Configured;
                 Assert.True(client.CompressedFile);
                 Assert.True(client.MultiServer);
                 Assert.False(client.EncryptedFile);
@@ -47,10 +38,10 @@ namespace Tests
         }
 
         [Fact]
-        public void ClientWithNoServerKeepsServersNull()
+        public async Task ClientWithNoServerKeepsServersNull()
         {
             var client = new DownClient("down://localhost/");
-            Thread.Sleep(500);
+            await client.Configured;
             Assert.Null(client.DownServers);
         }
 
@@ -65,9 +56,11 @@ namespace Tests
                 byte[] content = new byte[40000];
                 random.NextBytes(content);
                 File.WriteAllBytes(Path.Combine(folder, name), content);
+                var file = new DownFile("down://localhost/", name, content.Length, compressed) { LocalPath = Path.Combine(folder, "got.bin") };
+                // With no server the download fails, and a later one still writes its file.
+                await Assert.ThrowsAnyAsync<SocketException>(() => file.Download());
                 using (new DownServerStandIn(folder, compressed, false, new string[0]))
                 {
-                    var file = new DownFile("down://localhost/", name, content.Length, compressed) { LocalPath = Path.Combine(folder, "got.bin") };
                     await file.Download();
                     Assert.Equal(content, File.ReadAllBytes(file.LocalPath));
                     Assert.NotNull(file.DownTimeStamp);

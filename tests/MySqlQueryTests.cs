@@ -32,6 +32,10 @@ namespace Tests
             Assert.Equal(new object[] { "id : 1", "name : uno" }, labelled[0]);
             Assert.Equal(new object[] { "id : 2", "name : null" }, labelled[1]);
 
+            // A statement that only holds a SELECT in a subquery is run as a statement.
+            Assert.True((bool)query.ExecQuery("DELETE FROM job6 WHERE id IN (SELECT 2)"));
+            Assert.Single((List<object[]>)query.ExecQuery("SELECT id FROM job6"));
+
             Assert.True(query.OpenConnection());
             Assert.True(query.CloseConnection());
         }
@@ -46,6 +50,10 @@ namespace Tests
             Assert.Single((List<object[]>)query.ExecQuery("SELECT 1"));
             Assert.False((bool)query.ExecQuery("DELETE FROM nosuch"));
             Assert.True((bool)query.ExecQuery("DO 1"));
+
+            Assert.ThrowsAny<Exception>(() => query.ImportFromFile(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())));
+            Assert.True(query.OpenConnection());
+            Assert.True(query.CloseConnection());
         }
 
         [Fact]

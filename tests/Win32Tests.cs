@@ -20,12 +20,17 @@ namespace Tests
             string file = Path.GetTempFileName();
             File.WriteAllLines(file, new[] {
                 ".txt \"C:\\Program Files\\Editor\\editor.exe\" \"%1\"",
-                ".png \"C:\\Apps\\Viewer.exe\" \"%1\"" });
+                ".png \"C:\\Apps\\Viewer.exe\" \"%1\"",
+                ".log \"C:\\Apps\\Log Viewer.exe\" %1",
+                ".ini C:\\Windows\\notepad.exe %1" });
             Environment.SetEnvironmentVariable("SHLWAPI_ASSOCIATIONS", file);
 
             Assert.Equal("C:\\Program Files\\Editor\\editor.exe", ApplicationInformation.DefaultApplication("txt"));
             Assert.Equal("C:\\Program Files\\Editor\\editor.exe", ApplicationInformation.DefaultApplication(".txt"));
             Assert.Equal("C:\\Apps\\Viewer.exe", ApplicationInformation.DefaultApplication("png"));
+            Assert.Equal("C:\\Apps\\Log Viewer.exe", ApplicationInformation.DefaultApplication("log"));
+            Assert.Equal("C:\\Windows\\notepad.exe", ApplicationInformation.DefaultApplication("ini"));
+            Assert.Equal("", ApplicationInformation.DefaultApplication("nosuch"));
         }
 
         [Fact]

@@ -46,6 +46,21 @@ namespace Tests
         }
 
         [Fact]
+        public void SkipsTextChildrenAndElementsLackingTheAttribute()
+        {
+            const string mixed = "<s><i>x<!--c--><b/></i><i k=\"v\"/></s>";
+            string[] path = { "s", "i" };
+            Assert.Equal(new[] { "b" }, XLinq.GetNodesName(path, XDocument.Parse(mixed)));
+            Assert.Equal("v", XLinq.GetValueInAttribute(path, "k", XDocument.Parse(mixed)));
+
+            string file = TempFile(mixed);
+            XLinq.SetValueInAttribute(path, "k", "w", file);
+            Assert.Equal(new string[] { null, "w" }, XDocument.Load(file).Root.Elements().Select(x => (string)x.Attribute("k")));
+            XLinq.RemoveNodeWithAttribute(path, "k", "w", file);
+            Assert.Equal("x", XDocument.Load(file).Root.Value);
+        }
+
+        [Fact]
         public void ChangesValuesAndAttributes()
         {
             string file = TempFile(Xml);

@@ -160,8 +160,8 @@ namespace LibX.Down
                 // The whole XML document, declaration included, is the request sent to the server.
                 byte[] downloadCommandBytes = System.Text.Encoding.UTF8.GetBytes(command.ToString());
 
-                // create file stream to save downloading file.
-                FileStream temporyFile = new FileStream(temporyPath, FileMode.Create);
+                // create file stream to save downloading file; closed on failure too.
+                using FileStream temporyFile = new FileStream(temporyPath, FileMode.Create);
                 
                 // stream memory to bufferize the reading and witting process
                 byte[] downloadBuffer = new byte[DownBase.BufferSize];
@@ -213,6 +213,7 @@ namespace LibX.Down
 			catch (Exception e)
 			{
 				System.Console.WriteLine(e.ToString());
+				throw;
 			}
         }
 
@@ -289,6 +290,11 @@ namespace LibX.Down.Client
 		public List<DownServer> DownServers => _downServers;
 
 		/// <summary>
+		/// Completes once the server's configuration has been read into the properties above.
+		/// </summary>
+		public System.Threading.Tasks.Task Configured { get; }
+
+		/// <summary>
 		/// DownClient constructor.
 		/// </summary>
 		/// <param name="host">Host to connect.</param>
@@ -305,15 +311,15 @@ namespace LibX.Down.Client
 			// The receive buffer matches the 1 MB read buffer used in ServerConfiguration.
 			downSocket.ReceiveBufferSize = DownBase.BufferSize;
 
-			// async void: the constructor returns before the configuration is read, so the
-			// properties stay default and DownServers null until the reply is parsed.
-			this.ServerConfiguration();
+			// The constructor returns before the configuration is read, so the properties stay
+			// default and DownServers null until Configured completes.
+			this.Configured = this.ServerConfiguration();
 		}
 
 		/// <summary>
 		/// Reciever of the server's configuration.
 		/// </summary>
-		private async void ServerConfiguration()
+		private async System.Threading.Tasks.Task ServerConfiguration()
 		{
 			try
 			{

@@ -76,6 +76,10 @@ namespace LibX.IO
             // The equalized directory path.
             string rootPath = info.Name;
 
+            // Index of the source folder's own segment in a split path, so that an ancestor of the
+            // same name is not taken for it.
+            int rootIndex = info.FullName.TrimEnd(Path.DirectorySeparatorChar).Split(new char[2]{Path.DirectorySeparatorChar, ':'}).Length - 1;
+
             // Analisa todo tipo de diretorio na pasta selecionada.
             foreach (string directory in directories)
             {
@@ -90,7 +94,7 @@ namespace LibX.IO
                     newArray.Add(word);
                 }
 
-                // Segments are removed until the first one equal to the source folder name; that
+                // Segments are removed until the source folder's own one, the one at rootIndex; that
                 // segment stays only when copyRootDirectory is true.
                 bool is0 = true;
                 
@@ -98,12 +102,13 @@ namespace LibX.IO
                 foreach (string word in dirParseString)
                 {
                     if (is0) {
-                        if (word == rootPath & copyRootDirectory == true) {
+                        // Each segment before it was removed, so its index is the count removed.
+                        bool isRoot = word == rootPath && dirParseString.Length - newArray.Count == rootIndex;
+                        if (isRoot & copyRootDirectory == true) {
                             is0 = false;
-                        } else if (word == rootPath && copyRootDirectory == false) {
+                        } else if (isRoot && copyRootDirectory == false) {
                             is0 = false;
-                            // Remove takes the first equal entry, so a repeated name deeper in the
-                            // path can remove the wrong segment.
+                            // Every segment before it is gone, so Remove takes this one.
                             newArray.Remove(word);
                         } else {
                             newArray.Remove(word);
@@ -156,9 +161,10 @@ namespace LibX.IO
                 foreach (string word in dirParseString)
                 {
                     if (is0) {
-                        if (word == rootPath & copyRootDirectory == true) {
+                        bool isRoot = word == rootPath && dirParseString.Length - backNewArray.Count == rootIndex;
+                        if (isRoot & copyRootDirectory == true) {
                             is0 = false;
-                        } else if (word == rootPath && copyRootDirectory == false) {
+                        } else if (isRoot && copyRootDirectory == false) {
                             is0 = false;
                             backNewArray.Remove(word);
                         } else {

@@ -16,6 +16,8 @@ namespace LibX.IO
         public int DirectoryCount => _directoryCount;
         public int FilesCount => _filesCount;
         private int _filesScan, _directoryScan;
+        // The scanned folder, which relative names are resolved against.
+        private string _dir;
 
         /// <summary>
         /// Index 0 is the percentage of subfolders processed, index 1 the percentage of files; both
@@ -69,8 +71,12 @@ namespace LibX.IO
             _directoryCount = childsDir.Length;
             _filesCount = fileDir.Length;
             var path = new List<string>();
+            _dir = dir;
             //Name of the scanned directory.
             var end = new DirectoryInfo(dir).Name;
+            // Index of the scanned folder's own segment in a split path, so that an ancestor of the
+            // same name is not taken for it.
+            var endIndex = new DirectoryInfo(dir).FullName.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar, ':').Length - 1;
             //Add all subdirectory with absulut path.
             if (!relativePath)
             {
@@ -100,17 +106,17 @@ namespace LibX.IO
                     path.Add(tm);
                 }
                 var isBegin = true;
-                // Drops every part up to and including the first part equal to the scanned
-                // folder's name; if no part matches, all parts are dropped.
+                // Drops every part up to and including the scanned folder's own part, the one at
+                // endIndex; if no part matches, all parts are dropped.
                 foreach (var tm in temp)
                 {
                     if (isBegin)
                     {
-                        if (tm == end)
+                        // Each part before it was removed, so its index is the count removed.
+                        if (tm == end && temp.Length - path.Count == endIndex)
                         {
                             isBegin = false;
-                            // Remove deletes the first equal string, so a repeated name earlier in
-                            // the path removes that earlier copy instead.
+                            // Every part before it is gone, so Remove deletes this one.
                             path.Remove(tm);
                         }
                         else
@@ -163,7 +169,7 @@ namespace LibX.IO
                 {
                     if (isBegin)
                     {
-                        if (x == end)
+                        if (x == end && finalDir.Length - path1.Count == endIndex)
                         {
                             isBegin = false;
                             path1.Remove(x);
@@ -203,10 +209,11 @@ namespace LibX.IO
 
         public void DeleteDirectory()
         {
-            FileList.ForEach(x => File.Delete(x));
+            // Relative names are taken from the scanned folder; Combine keeps absolute ones as they are.
+            FileList.ForEach(x => File.Delete(Path.Combine(_dir, x)));
             // Reversed so deeper folders are deleted before their parents; each folder must
             // already be empty, which the file deletions above are meant to ensure.
-            DirectoryList.AsEnumerable().Reverse().ToList().ForEach(x=>Directory.Delete(x));
+            DirectoryList.AsEnumerable().Reverse().ToList().ForEach(x=>Directory.Delete(Path.Combine(_dir, x)));
         }
     }
 }

@@ -147,9 +147,9 @@ namespace LibX.MySql
         /// Or if is a SELECT command to query data, it will return a list of data.</returns>
         public object ExecQuery(string query, bool putSchemaInfo = false, bool connectionExists = false)
         {
-            // Only the first of INSERT, SELECT or UPDATE found anywhere in the text decides the
-            // branch, so a statement containing the word SELECT takes the reader path.
-            var re = new Regex(@"INSERT|SELECT|UPDATE", RegexOptions.IgnoreCase);
+            // Only the first of the words INSERT, SELECT, UPDATE or DELETE found in the text decides
+            // the branch, so a SELECT inside an INSERT, UPDATE or DELETE does not take the reader path.
+            var re = new Regex(@"\b(INSERT|SELECT|UPDATE|DELETE)\b", RegexOptions.IgnoreCase);
             var match = re.Match(query);
             
             // The result of opening is not checked; a failed open shows up as an exception below,
@@ -237,8 +237,15 @@ namespace LibX.MySql
                 // MySqlBackup needs a command bound to the open connection; the empty text is only
                 // a carrier for that connection.
                 MySqlBackup mb = new MySqlBackup(new MySqlCommand("", connection));
-                mb.ExportToFile(file);
-                CloseConnection();
+                try
+                {
+                    mb.ExportToFile(file);
+                }
+                finally
+                {
+                    // Closed when the backup fails too, so the connection can be opened again.
+                    CloseConnection();
+                }
                 return true;
             }
             return false;
@@ -253,9 +260,14 @@ namespace LibX.MySql
             if (OpenConnection() == true)
             {
                 MySqlBackup mb = new MySqlBackup(new MySqlCommand("", connection));
-                string data = mb.ExportToString();
-                CloseConnection();
-                return data;
+                try
+                {
+                    return mb.ExportToString();
+                }
+                finally
+                {
+                    CloseConnection();
+                }
             }
             return null;
         }
@@ -270,8 +282,15 @@ namespace LibX.MySql
             if (OpenConnection() == true)
             {
                 MySqlBackup mb = new MySqlBackup(new MySqlCommand("", connection));
-                mb.ImportFromFile(file);
-                CloseConnection();
+                try
+                {
+                    mb.ImportFromFile(file);
+                }
+                finally
+                {
+                    // Closed when the backup fails too, so the connection can be opened again.
+                    CloseConnection();
+                }
                 return true;
             }
             return false;
@@ -287,8 +306,15 @@ namespace LibX.MySql
             if (OpenConnection() == true)
             {
                 MySqlBackup mb = new MySqlBackup(new MySqlCommand("", connection));
-                mb.ImportFromString(database);
-                CloseConnection();
+                try
+                {
+                    mb.ImportFromString(database);
+                }
+                finally
+                {
+                    // Closed when the backup fails too, so the connection can be opened again.
+                    CloseConnection();
+                }
                 return true;
             }
             return false;

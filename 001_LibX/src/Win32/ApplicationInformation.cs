@@ -77,10 +77,10 @@ namespace LibX.Win32
 			StringBuilder sb = new StringBuilder((int) length);
 			AssocQueryString(AssocF.None, AssocStr.Command, extension, null, sb, ref length);
 
-			// Trims the first character and the last six, so the result assumes a command shaped
-			// like a quoted path followed by a six-character argument tail; a shorter string makes
-			// Remove throw.
-			return sb.ToString().Remove(sb.ToString().Length - 6, 6).Remove(0, 1);
+			// The program is the quoted path at the start of the command, or its first word when
+			// unquoted; an extension with no program gives an empty command and an empty result.
+			string command = sb.ToString();
+			return command.StartsWith("\"") ? command.Substring(1, command.IndexOf('"', 1) - 1) : command.Split(' ')[0];
 		}
 	}
 }

@@ -157,11 +157,10 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            // An element on the path that lacks the attribute makes Attribute return null and this
-            // line throw NullReferenceException; there is no guard here as there is in the
-            // XElement overload.
+            // An element on the path that lacks the attribute gives null, as the XElement overload
+            // does.
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute).Value;
+                strСval = el.Attribute(attribute)?.Value;
 
             // An attribute whose value is empty comes back as null, just as when no element
             // matches.
@@ -187,7 +186,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute).Value;
+                strСval = el.Attribute(attribute)?.Value;
 
             if (strСval != "")
                 return strСval;
@@ -211,7 +210,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute).Value;
+                strСval = el.Attribute(attribute)?.Value;
 
             if (strСval != "")
                 return strСval;
@@ -235,7 +234,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute).Value;
+                strСval = el.Attribute(attribute)?.Value;
 
             if (strСval != "")
                 return strСval;
@@ -299,12 +298,9 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            // Nodes() yields every child node of every matched element, including text and
-            // comments, not just elements.
-            var MainX = from c in eleСment.Nodes() select c;
+            // Only child elements are named; text and comments beside them are skipped.
+            var MainX = from c in eleСment.Elements() select c;
 
-            // The cast in foreach throws InvalidCastException if a matched element has a text,
-            // comment or other non-element child, e.g. <a>x<b/></a> fails on the text "x".
             foreach (XElement el in MainX)
                 XMlStr.Add(el.Name.ToString());
 
@@ -332,7 +328,7 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Nodes() select c;
+            var MainX = from c in eleСment.Elements() select c;
 
             foreach (XElement el in MainX)
                 XMlStr.Add(el.Name.ToString());
@@ -360,7 +356,7 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Nodes() select c;
+            var MainX = from c in eleСment.Elements() select c;
 
             foreach (XElement el in MainX)
                 XMlStr.Add(el.Name.ToString());
@@ -387,7 +383,7 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Nodes() select c;
+            var MainX = from c in eleСment.Elements() select c;
 
             foreach (XElement el in MainX)
                 XMlStr.Add(el.Name.ToString());
@@ -526,12 +522,11 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            // Unlike the XElement overload, a matched element without the attribute makes this
-            // throw, and the file is then not saved.
+            // As in the XElement overload, a matched element without the attribute is left without
+            // it.
             foreach (XElement el in eleСment)
-                el.Attribute(attribute).SetValue(value);
-            // Saving happens only after every matched element was updated; an exception above
-            // leaves the file on disk unchanged.
+                el.Attribute(attribute)?.SetValue(value);
+            // Saving happens only after every matched element was updated.
             words.Save(file);
         }
 
@@ -550,7 +545,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                el.Attribute(attribute).SetValue(value);
+                el.Attribute(attribute)?.SetValue(value);
             return xmlFile;
         }
 
@@ -569,7 +564,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                el.Attribute(attribute).SetValue(value);
+                el.Attribute(attribute)?.SetValue(value);
             words.Save(file);
         }
 
@@ -588,7 +583,7 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                el.Attribute(attribute).SetValue(value);
+                el.Attribute(attribute)?.SetValue(value);
             return xmlFile;
         }
 
@@ -918,9 +913,8 @@ namespace LibX.Xml
             }
             foreach (XElement el in eleСment)
             {
-                // Any matched element lacking the attribute throws NullReferenceException before
-                // later elements are checked, and in the file overloads the save is skipped.
-                if (el.Attribute(attribute).Value == value)
+                // A matched element lacking the attribute is passed over.
+                if (el.Attribute(attribute)?.Value == value)
                 {
                     el.Remove();
                     // Only the first element whose attribute has the value is removed; later
@@ -947,7 +941,7 @@ namespace LibX.Xml
             }
             foreach (XElement el in eleСment)
             {
-                if (el.Attribute(attribute).Value == value)
+                if (el.Attribute(attribute)?.Value == value)
                 {
                     el.Remove();
                     break;
@@ -972,7 +966,7 @@ namespace LibX.Xml
             }
             foreach (XElement el in eleСment)
             {
-                if (el.Attribute(attribute).Value == value)
+                if (el.Attribute(attribute)?.Value == value)
                 {
                     el.Remove();
                     break;
@@ -997,7 +991,7 @@ namespace LibX.Xml
             }
             foreach (XElement el in eleСment)
             {
-                if (el.Attribute(attribute).Value == value)
+                if (el.Attribute(attribute)?.Value == value)
                 {
                     el.Remove();
                     break;
