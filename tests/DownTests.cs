@@ -19,6 +19,7 @@ namespace Tests
         {
             Assert.True(IPAddress.IsLoopback(DownBase.GetIpAdress("down://localhost/some/file")));
             Assert.Equal(IPAddress.Loopback, DownBase.GetIpAdress("127.0.0.1"));
+            Assert.Equal(IPAddress.Any, DownBase.GetIpAdress("0.0.0.0"));
         }
 
         [Fact]
@@ -38,10 +39,10 @@ namespace Tests
         }
 
         [Fact]
-        public async Task ClientWithNoServerKeepsServersNull()
+        public async Task ClientWithNoServerFailsItsConfiguration()
         {
             var client = new DownClient("down://localhost/");
-            await client.Configured;
+            await Assert.ThrowsAnyAsync<SocketException>(() => client.Configured);
             Assert.Null(client.DownServers);
         }
 

@@ -48,9 +48,9 @@ namespace LibX.Down
 		public static IPAddress GetIpAdress(string host)
 		{
 			string parsedHost = host.Split(new string[] { "down://", "/" }, System.StringSplitOptions.RemoveEmptyEntries)[0]; ;
-			// Any word character sends the text to DNS and only the first returned address is
-			// used; text with none goes to IPAddress.Parse.
-			if (new Regex(@"\w").IsMatch(parsedHost))
+			// A host that is not an IP address goes to DNS and only the first returned address is
+			// used; an address goes to IPAddress.Parse.
+			if (!IPAddress.TryParse(parsedHost, out _))
 			{
 				return Dns.GetHostEntry(parsedHost).AddressList[0];
 			}

@@ -222,9 +222,9 @@ namespace LibX.Down
         /// </summary>
         public async System.Threading.Tasks.Task Decompress()
         {
-            // opening and creating file streams.
-            FileStream temporyFile = new FileStream(temporyPath, FileMode.Open);
-            FileStream localFile = new FileStream(this.LocalPath, FileMode.Create);
+            // opening and creating file streams, closed on failure too.
+            using FileStream temporyFile = new FileStream(temporyPath, FileMode.Open);
+            using FileStream localFile = new FileStream(this.LocalPath, FileMode.Create);
 
             // buffers to read and wrtie.
             byte[] bufferRead = new byte[DownBase.BufferSize];
@@ -403,8 +403,9 @@ namespace LibX.Down.Client
 			}
 			catch (Exception e)
 			{
-				// Errors only reach the console; callers have no signal that configuration failed.
+				// Errors reach the console, and fail Configured.
 				System.Console.WriteLine(e.ToString());
+				throw;
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace LibX.Win32
 
         [DllImport("user32.dll")]
         [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool GetWindowPlacement(IntPtr hWnd, out WINDOWPLACEMENT lpwndpl);
+        private static extern bool GetWindowPlacement(IntPtr hWnd, ref WINDOWPLACEMENT lpwndpl);
 
         private static Encoding encoding = new UTF8Encoding();
         /// <summary>
@@ -69,8 +69,11 @@ namespace LibX.Win32
         /// </summary>
         public static string GetPlacement(IntPtr windowHandle)
         {
-            WINDOWPLACEMENT placement;
-            GetWindowPlacement(windowHandle, out placement);
+            WINDOWPLACEMENT placement = new WINDOWPLACEMENT();
+            placement.length = Marshal.SizeOf(typeof(WINDOWPLACEMENT));
+            // A failed call gives null, which SetPlacement ignores, instead of a zeroed placement.
+            if (!GetWindowPlacement(windowHandle, ref placement))
+                return null;
 
             using (MemoryStream memoryStream = new MemoryStream())
             {
