@@ -16,5 +16,5 @@ public class GlobalVariables
     /// <summary>
     /// [<see cref="string"/>] Current launcher language.
     /// </summary>
-    public static string lang = GlobalVars.lang;
+    public static string lang { get => GlobalVars.lang; set => GlobalVars.lang = value; }
 }
