@@ -16,8 +16,8 @@ namespace LibX.IO
         public int DirectoryCount => _directoryCount;
         public int FilesCount => _filesCount;
         private int _filesScan, _directoryScan;
-        // The scanned folder, which relative names are resolved against.
-        private string _dir;
+        // The folder of a relative scan, which its names are resolved against; empty otherwise.
+        private string _dir = "";
 
         /// <summary>
         /// Index 0 is the percentage of subfolders processed, index 1 the percentage of files; both
@@ -71,7 +71,6 @@ namespace LibX.IO
             _directoryCount = childsDir.Length;
             _filesCount = fileDir.Length;
             var path = new List<string>();
-            _dir = dir;
             //Name of the scanned directory.
             var end = new DirectoryInfo(dir).Name;
             // Index of the scanned folder's own segment in a split path, so that an ancestor of the
@@ -95,6 +94,7 @@ namespace LibX.IO
                 }
                 return;
             }
+            _dir = dir;
             
             //add subdirectory with name path to only subdirectory.
             foreach (var s in childsDir)
@@ -209,7 +209,7 @@ namespace LibX.IO
 
         public void DeleteDirectory()
         {
-            // Relative names are taken from the scanned folder; Combine keeps absolute ones as they are.
+            // Relative names are taken from the scanned folder; Combine with "" keeps other names as they are.
             FileList.ForEach(x => File.Delete(Path.Combine(_dir, x)));
             // Reversed so deeper folders are deleted before their parents; each folder must
             // already be empty, which the file deletions above are meant to ensure.
