@@ -75,9 +75,6 @@ namespace LibX.Down
         private string _downTimeStamp;
         private string _name;
         private long _size;
-        
-        // down server host and IP
-        private string downHost;
 
 		// IP of down.
 		private System.Net.IPAddress downAddress;
@@ -133,8 +130,6 @@ namespace LibX.Down
             _size = size;
             _compressedStream = compressedStream;
 
-            // set the correct host
-            this.downHost = host;
             // Resolved once here; Download connects to this address.
             this.downAddress = DownBase.GetIpAdress(host);
         }

@@ -73,9 +73,6 @@ namespace LibX.IO
             var path = new List<string>();
             //Name of the scanned directory.
             var end = new DirectoryInfo(dir).Name;
-            // Index of the scanned folder's own segment in a split path, so that an ancestor of the
-            // same name is not taken for it.
-            var endIndex = new DirectoryInfo(dir).FullName.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar, ':').Length - 1;
             //Add all subdirectory with absulut path.
             if (!relativePath)
             {
@@ -95,6 +92,9 @@ namespace LibX.IO
                 return;
             }
             _dir = dir;
+            // Index of the scanned folder's own segment in a split path, so that an ancestor of the
+            // same name is not taken for it.
+            var endIndex = new DirectoryInfo(dir).FullName.TrimEnd(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar, ':').Length - 1;
             
             //add subdirectory with name path to only subdirectory.
             foreach (var s in childsDir)
