@@ -28,7 +28,7 @@ namespace LibX.Xml
         public static string GetValueInNode(string[] nodes, string file)
         {
             // Starts empty so that a path matching nothing ends in the null return below.
-            string strСval = "";
+            string strVal = "";
             IEnumerable<XElement> eleСment = null;
 
             XDocument words = XDocument.Load(file);
@@ -44,12 +44,12 @@ namespace LibX.Xml
             // Every match overwrites the result, so with several matches the value of the last one
             // in document order is returned.
             foreach (XElement el in eleСment)
-                strСval = el.Value;
+                strVal = el.Value;
 
             // An element whose text is empty is reported the same as no match at all: both give
             // null, never "".
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -59,7 +59,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInNode(string[] nodes, XDocument file)
         {
-            string strСval = "";
+            string strVal = "";
             IEnumerable<XElement> eleСment = null;
 
             XDocument words = file;
@@ -71,10 +71,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Value;
+                strVal = el.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -84,7 +84,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInNode(List<string> nodes, string file)
         {
-            string strСval = "";
+            string strVal = "";
             IEnumerable<XElement> eleСment = null;
 
             XDocument words = XDocument.Load(file);
@@ -96,10 +96,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Value;
+                strVal = el.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -109,7 +109,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInNode(List<string> nodes, XDocument file)
         {
-            string strСval = "";
+            string strVal = "";
             IEnumerable<XElement> eleСment = null;
 
             XDocument words = file;
@@ -121,10 +121,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Value;
+                strVal = el.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -147,7 +147,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInAttribute(string[] nodes, string attribute, string file)
         {
-            string strСval = "";
+            string strVal = "";
             XDocument words = XDocument.Load(file);
             IEnumerable<XElement> eleСment = null;
             foreach (string str in nodes)
@@ -160,12 +160,12 @@ namespace LibX.Xml
             // An element on the path that lacks the attribute gives null, as the XElement overload
             // does.
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute)?.Value;
+                strVal = el.Attribute(attribute)?.Value;
 
             // An attribute whose value is empty comes back as null, just as when no element
             // matches.
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -175,7 +175,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInAttribute(string[] nodes, string attribute, XDocument file)
         {
-            string strСval = "";
+            string strVal = "";
             XDocument words = file;
             IEnumerable<XElement> eleСment = null;
             foreach (string str in nodes)
@@ -186,10 +186,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute)?.Value;
+                strVal = el.Attribute(attribute)?.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -199,7 +199,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInAttribute(List<string> nodes, string attribute, string file)
         {
-            string strСval = "";
+            string strVal = "";
             XDocument words = XDocument.Load(file);
             IEnumerable<XElement> eleСment = null;
             foreach (string str in nodes)
@@ -210,10 +210,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute)?.Value;
+                strVal = el.Attribute(attribute)?.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -223,7 +223,7 @@ namespace LibX.Xml
         /// </summary>
         public static string GetValueInAttribute(List<string> nodes, string attribute, XDocument file)
         {
-            string strСval = "";
+            string strVal = "";
             XDocument words = file;
             IEnumerable<XElement> eleСment = null;
             foreach (string str in nodes)
@@ -234,10 +234,10 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             foreach (XElement el in eleСment)
-                strСval = el.Attribute(attribute)?.Value;
+                strVal = el.Attribute(attribute)?.Value;
 
-            if (strСval != "")
-                return strСval;
+            if (strVal != "")
+                return strVal;
             else
                 return null;
         }
@@ -258,9 +258,7 @@ namespace LibX.Xml
             }
             // ToList runs the lazy query once here, so the caller gets a fixed list; with an empty
             // path eleСment is still null and this throws.
-            var MainX = eleСment.ToList();
-
-            return MainX;
+            return eleСment.ToList();
         }
 
         /// <summary>
@@ -277,9 +275,7 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = eleСment.ToList();
-
-            return MainX;
+            return eleСment.ToList();
         }
 
         /// <summary>
@@ -287,7 +283,7 @@ namespace LibX.Xml
         /// </summary>
         public static List<string> GetNodesName(string[] nodes, string file)
         {
-            List<string> XMlStr = new List<string>();
+            List<string> names = new List<string>();
             XDocument words = XDocument.Load(file);
             IEnumerable<XElement> eleСment = null;
 
@@ -299,15 +295,13 @@ namespace LibX.Xml
                     eleСment = eleСment.Elements(str);
             }
             // Only child elements are named; text and comments beside them are skipped.
-            var MainX = from c in eleСment.Elements() select c;
+            foreach (XElement el in eleСment.Elements())
+                names.Add(el.Name.ToString());
 
-            foreach (XElement el in MainX)
-                XMlStr.Add(el.Name.ToString());
-
-            // XMlStr is created above and never set to null, so the list is always returned, empty
+            // names is created above and never set to null, so the list is always returned, empty
             // when nothing matches.
-            if (XMlStr != null)
-                return XMlStr;
+            if (names != null)
+                return names;
             else
                 return null;
         }
@@ -317,7 +311,7 @@ namespace LibX.Xml
         /// </summary>
         public static List<string> GetNodesName(string[] nodes, XDocument xmlFile)
         {
-            List<string> XMlStr = new List<string>();
+            List<string> names = new List<string>();
             XDocument words = xmlFile;
             IEnumerable<XElement> eleСment = null;
 
@@ -328,13 +322,11 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Elements() select c;
+            foreach (XElement el in eleСment.Elements())
+                names.Add(el.Name.ToString());
 
-            foreach (XElement el in MainX)
-                XMlStr.Add(el.Name.ToString());
-
-            if (XMlStr != null)
-                return XMlStr;
+            if (names != null)
+                return names;
             else
                 return null;
         }
@@ -345,7 +337,7 @@ namespace LibX.Xml
         public static List<string> GetNodesName(List<string> nodes, string file)
         {
 
-            List<string> XMlStr = new List<string>();
+            List<string> names = new List<string>();
             XDocument words = XDocument.Load(file);
             IEnumerable<XElement> eleСment = null;
 
@@ -356,13 +348,11 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Elements() select c;
+            foreach (XElement el in eleСment.Elements())
+                names.Add(el.Name.ToString());
 
-            foreach (XElement el in MainX)
-                XMlStr.Add(el.Name.ToString());
-
-            if (XMlStr != null)
-                return XMlStr;
+            if (names != null)
+                return names;
             else
                 return null;
         }
@@ -372,7 +362,7 @@ namespace LibX.Xml
         /// </summary>
         public static List<string> GetNodesName(List<string> nodes, XDocument xmlFile)
         {
-            List<string> XMlStr = new List<string>();
+            List<string> names = new List<string>();
             XDocument words = xmlFile;
             IEnumerable<XElement> eleСment = null;
 
@@ -383,13 +373,11 @@ namespace LibX.Xml
                 else
                     eleСment = eleСment.Elements(str);
             }
-            var MainX = from c in eleСment.Elements() select c;
+            foreach (XElement el in eleСment.Elements())
+                names.Add(el.Name.ToString());
 
-            foreach (XElement el in MainX)
-                XMlStr.Add(el.Name.ToString());
-
-            if (XMlStr != null)
-                return XMlStr;
+            if (names != null)
+                return names;
             else
                 return null;
         }
