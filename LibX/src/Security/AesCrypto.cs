@@ -85,7 +85,7 @@ namespace LibX.Security
 		// Decrypt the content of a stream.
 		public Stream DecryptStream(Stream stream)
         {
-            ICryptoTransform encrypt = aes.CreateDecryptor();
+            ICryptoTransform decrypt = aes.CreateDecryptor();
             Stream readStream;
             MemoryStream buffer = new MemoryStream();
 
@@ -98,7 +98,7 @@ namespace LibX.Security
             // what this line depends on.
             using (MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(Encoding.UTF8.GetString(buffer.ToArray()))))
             {
-                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, encrypt, CryptoStreamMode.Read))
+                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decrypt, CryptoStreamMode.Read))
                 {
                     using (StreamReader streamReader = new StreamReader(cryptoStream))
                     {
@@ -113,11 +113,11 @@ namespace LibX.Security
         // Decrypt bytes into text.
         public string DecryptText(byte[] content)
         {
-            ICryptoTransform encrypt = aes.CreateDecryptor();
+            ICryptoTransform decrypt = aes.CreateDecryptor();
             string readText = "";
             using (MemoryStream memoryStream = new MemoryStream(content))
             {
-                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, encrypt, CryptoStreamMode.Read))
+                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decrypt, CryptoStreamMode.Read))
                 {
                     using (StreamReader streamReader = new StreamReader(cryptoStream))
                     {
