@@ -96,18 +96,18 @@ namespace LibX.IO
 
                 // Segments are removed until the source folder's own one, the one at rootIndex; that
                 // segment stays only when copyRootDirectory is true.
-                bool is0 = true;
+                bool isBegin = true;
                 
                 // Arrange path of all the directories.
                 foreach (string word in dirParseString)
                 {
-                    if (is0) {
+                    if (isBegin) {
                         // Each segment before it was removed, so its index is the count removed.
                         bool isRoot = word == rootPath && dirParseString.Length - newArray.Count == rootIndex;
                         if (isRoot & copyRootDirectory == true) {
-                            is0 = false;
+                            isBegin = false;
                         } else if (isRoot && copyRootDirectory == false) {
-                            is0 = false;
+                            isBegin = false;
                             // Every segment before it is gone, so Remove takes this one.
                             newArray.Remove(word);
                         } else {
@@ -155,17 +155,17 @@ namespace LibX.IO
                     backNewArray.Add(word);
                 }
                 
-                bool is0 = true;
+                bool isBegin = true;
 
                 // Arrange path of all the directories.
                 foreach (string word in dirParseString)
                 {
-                    if (is0) {
+                    if (isBegin) {
                         bool isRoot = word == rootPath && dirParseString.Length - backNewArray.Count == rootIndex;
                         if (isRoot & copyRootDirectory == true) {
-                            is0 = false;
+                            isBegin = false;
                         } else if (isRoot && copyRootDirectory == false) {
-                            is0 = false;
+                            isBegin = false;
                             backNewArray.Remove(word);
                         } else {
                             backNewArray.Remove(word);
@@ -176,7 +176,7 @@ namespace LibX.IO
                 // Base path of the destination.
                 string fileDestination = "";
                 if (destDir.EndsWith(Path.DirectorySeparatorChar.ToString())) {
-                    fileDestination = destDir+"";
+                    fileDestination = destDir;
                 } else {
                     fileDestination = destDir+Path.DirectorySeparatorChar;
                 }
@@ -210,10 +210,10 @@ namespace LibX.IO
                     // Without replace an existing target makes CopyTo throw and stops the whole
                     // copy.
                     if (File.Exists(fileDestination + fileInfo.Name) && replace == true) {
-                        File.Delete(fileDestination + fileInfo.Name.ToString());
-                        fileInfo.CopyTo(fileDestination + fileInfo.Name.ToString());
+                        File.Delete(fileDestination + fileInfo.Name);
+                        fileInfo.CopyTo(fileDestination + fileInfo.Name);
                     } else {
-                        fileInfo.CopyTo(fileDestination + fileInfo.Name.ToString());
+                        fileInfo.CopyTo(fileDestination + fileInfo.Name);
                     }
                 }
                 backNewArray.Clear();
