@@ -32,8 +32,8 @@ namespace Tests
                 Assert.True(client.CompressedFile);
                 Assert.True(client.MultiServer);
                 Assert.False(client.EncryptedFile);
-                Assert.Equal(new[] { 17000, 17001 }, client.DownServers.Select(x => x.Port));
-                Assert.Equal(new DownServer("localhost", 17000, true, 1, true), client.DownServers[0]);
+                Assert.Equal(new[] { DownBase.DownPort, 17001 }, client.DownServers.Select(x => x.Port));
+                Assert.Equal(new DownServer("localhost", DownBase.DownPort, true, 1, true), client.DownServers[0]);
                 Assert.Equal(new DownServer("localhost", 17001, false, 0, false), client.DownServers[1]);
             }
         }

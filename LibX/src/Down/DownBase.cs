@@ -46,7 +46,7 @@ namespace LibX.Down
 		/// <returns></returns>
 		public static IPAddress GetIpAdress(string host)
 		{
-			string parsedHost = host.Split(new string[] { "down://", "/" }, System.StringSplitOptions.RemoveEmptyEntries)[0]; ;
+			string parsedHost = host.Split(new string[] { "down://", "/" }, System.StringSplitOptions.RemoveEmptyEntries)[0];
 			// A host that is not an IP address goes to DNS and only the first returned address is
 			// used; an address goes to IPAddress.Parse.
 			if (!IPAddress.TryParse(parsedHost, out _))

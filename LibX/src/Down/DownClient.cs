@@ -149,7 +149,7 @@ namespace LibX.Down
                     new XDeclaration("1.0", "utf-8", "yes"),
                         new XElement("commands",
                         new XElement("command",
-                            new XAttribute("type", "DOWN"),
+                            new XAttribute("type", DownBase.DownloadCommand),
                             new XAttribute("argument", _downPath))));
 
                 // The whole XML document, declaration included, is the request sent to the server.
