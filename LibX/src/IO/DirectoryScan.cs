@@ -148,7 +148,7 @@ namespace LibX.IO
                 path.Clear();
                 _directoryScan++;
             }
-            var path1 = new List<string>();
+            var filePath = new List<string>();
             //add files with name path to only subdirectory with name.
             foreach (var s in fileDir)
             {
@@ -162,44 +162,44 @@ namespace LibX.IO
                 //add string to container.
                 foreach (var x in finalDir)
                 {
-                     path1.Add(x);
+                     filePath.Add(x);
                 }
                 var isBegin = true;
                 foreach (var x in finalDir)
                 {
                     if (isBegin)
                     {
-                        if (x == end && finalDir.Length - path1.Count == endIndex)
+                        if (x == end && finalDir.Length - filePath.Count == endIndex)
                         {
                             isBegin = false;
-                            path1.Remove(x);
+                            filePath.Remove(x);
                         }
                         else
                         {
-                            path1.Remove(x);
+                            filePath.Remove(x);
                         }
                     }
 
                 }
 
-                for (var i = 0; i < path1.Count; i++)
+                for (var i = 0; i < filePath.Count; i++)
                 {
-                    string o = path1[i] + Path.DirectorySeparatorChar;
+                    string o = filePath[i] + Path.DirectorySeparatorChar;
                     if (i == 0)
                     {
-                        path1[i] = o;
+                        filePath[i] = o;
                     }
                     else
                     {
-                        path1[i] = path1[i - 1] + o;
+                        filePath[i] = filePath[i - 1] + o;
                     }
                     o = "";
                 }
 
-                // Files directly in the scanned folder leave path1 empty and get just their file
+                // Files directly in the scanned folder leave filePath empty and get just their file
                 // name.
-                _fileList.Add((path1.Count > 0 ? path1[path1.Count - 1] : "") + fileInfo.Name);
-                path1.Clear();
+                _fileList.Add((filePath.Count > 0 ? filePath[filePath.Count - 1] : "") + fileInfo.Name);
+                filePath.Clear();
                 _filesScan++;
             }
         }

@@ -175,15 +175,15 @@ namespace LibX.MySql
 
 						// Holds the last column index; with three columns it is 2, and the loop
 						// below covers indexes 0 to 2.
-						var schemaCount = _schema.Count - 1;
+						var lastColumn = _schema.Count - 1;
 
 						List<object[]> listQueryValues = new List<object[]>();
 
 						// obtendo os dados da query, por coluna
 						while (dataReader.Read())
 						{
-							object[] values = new object[schemaCount + 1];
-							for (int a = 0; a <= schemaCount; a++)
+							object[] values = new object[lastColumn + 1];
+							for (int a = 0; a <= lastColumn; a++)
 							{
 								// se a função não pedir para colocar o label de cada coluna
 								if (!putSchemaInfo)
